@@ -18,6 +18,10 @@ public class StaticOffersConfigurationProviderTests
 	{
 		return JsonDocument.Parse(json).RootElement;
 	}
+	private List<string> PoolIds()
+	{
+		return Parse(this.provider.GetOffersPool()).EnumerateArray().Select(id => id.GetString()).ToList();
+	}
 	[Fact]
 	public void MomentGivesItsScenariosAndCategoriesAndUnknownMomentGivesEmpty()
 	{
@@ -37,8 +41,7 @@ public class StaticOffersConfigurationProviderTests
 	[Fact]
 	public void PoolListsTwentyFourDistinctOfferIds()
 	{
-		string[] pool = Parse(this.provider.GetOffersPool()).EnumerateArray().Select(id => id.GetString()).ToArray();
-		Assert.Equal(24, pool.Distinct().Count());
+		Assert.Equal(24, this.PoolIds().Distinct().Count());
 	}
 	[Fact]
 	public void PriceDataGivesFlowsTiersAndLocalizations()
@@ -57,7 +60,7 @@ public class StaticOffersConfigurationProviderTests
 	[Fact]
 	public void EveryOfferIdInThePoolAndInEveryMomentResolves()
 	{
-		List<string> ids = Parse(this.provider.GetOffersPool()).EnumerateArray().Select(id => id.GetString()).ToList();
+		List<string> ids = this.PoolIds();
 		foreach (string location in Moments)
 		{
 			JsonElement categories = Parse(this.provider.GetOD_LC(location)).GetProperty("offersCategories");
@@ -78,7 +81,7 @@ public class StaticOffersConfigurationProviderTests
 		JsonElement tiers = Parse(this.provider.GetTiersConfig()).GetProperty("items");
 		List<string> tierIds = Parse(this.provider.GetPriceFlows()).GetProperty("flows").EnumerateObject()
 			.Select(flow => flow.Value.GetProperty("firstOffer").GetString()).ToList();
-		foreach (JsonElement offer in Parse(this.provider.GetOffersPool()).EnumerateArray().Select(id => Parse(this.provider.GetOfferData(id.GetString()))))
+		foreach (JsonElement offer in this.PoolIds().Select(id => Parse(this.provider.GetOfferData(id))))
 		{
 			if (offer.TryGetProperty("products", out JsonElement products))
 			{
@@ -90,9 +93,9 @@ public class StaticOffersConfigurationProviderTests
 	[Fact]
 	public void EveryOfferWithProductsHasOneBuyCoinsActionEach()
 	{
-		foreach (JsonElement id in Parse(this.provider.GetOffersPool()).EnumerateArray())
+		foreach (string id in this.PoolIds())
 		{
-			JsonElement offer = Parse(this.provider.GetOfferData(id.GetString()));
+			JsonElement offer = Parse(this.provider.GetOfferData(id));
 			if (offer.TryGetProperty("products", out JsonElement products))
 			{
 				int buyCoins = offer.GetProperty("ui_data").GetProperty("actionsData").EnumerateArray()
