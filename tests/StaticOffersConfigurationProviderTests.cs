@@ -36,6 +36,7 @@ public class StaticOffersConfigurationProviderTests
 		JsonElement offer = Parse(this.provider.GetOfferData("double_your_purchase"));
 		Assert.Equal("special", offer.GetProperty("category").GetString());
 		Assert.Equal("500", offer.GetProperty("time").GetString());
+		Assert.Equal("*", Parse(this.provider.GetOfferData("extra_coins_prince")).GetProperty("country").GetString());
 		Assert.Throws<KeyNotFoundException>(() => this.provider.GetOfferData("no_such_offer"));
 	}
 	[Fact]
