@@ -128,11 +128,10 @@ public class StaticOffersConfigurationProvider : IOffersConfigurationProvider
 	/// </summary>
 	public string GetOD_LC(string location)
 	{
-		string result;
 		// Locations come without the "lc_" prefix, so "AlmostOutOfCoins" reads
 		// "lc_AlmostOutOfCoins". An unknown location is not an error here. It yields an empty
 		// string, and callers have to treat that as "no configuration for this moment".
-		if (this.values.TryGetValue("lc_" + location, out result))
+		if (this.values.TryGetValue("lc_" + location, out string result))
 		{
 			return result;
 		}
